@@ -21,9 +21,9 @@ namespace CalroVan
         /// True only while a gameplay scene is loaded; Update does nothing on the menu and init
         /// scenes.
         /// </summary>
-        private Boolean ahfuckicantbelieveyuedonethis = false;
+        private Boolean inGameplayScene = false;
         
-        private int doodoo;
+        private int targetIndex;
         
         public void Awake()
         {
@@ -35,14 +35,14 @@ namespace CalroVan
         {
             Logger.LogInfo("Starting Coroutine 'LoadMod'!");
             if (scene.name.Equals("MainMenu") || scene.name.Equals("InitScene") || scene.name.Equals("InitSceneLaunchOptions")) {
-                ahfuckicantbelieveyuedonethis = false;
+                inGameplayScene = false;
                 return;
             }
-            ahfuckicantbelieveyuedonethis = true;
-            StartCoroutine(coroutine());
+            inGameplayScene = true;
+            StartCoroutine(LoadMod());
         }
         
-        System.Collections.IEnumerator coroutine()
+        System.Collections.IEnumerator LoadMod()
         {
             // Waits for the ship objects to exist before looking them up; if they are not found,
             // ShipExternalCamera stays null and Update skips all work.
@@ -66,32 +66,32 @@ namespace CalroVan
         }
         
         public void Update (){
-            if (ahfuckicantbelieveyuedonethis && ShipExternalCamera != null){
+            if (inGameplayScene && ShipExternalCamera != null){
                 // Temporary child used only to turn a local offset on the target's bone into a
                 // world position and rotation; it is destroyed at the end of the frame.
-                GameObject HoldDude = new GameObject();
-                doodoo = GameObject.Find("Environment/HangarShip/ShipModels2b/MonitorWall/Cube.001/CameraMonitorScript").GetComponent<ManualCameraRenderer>().targetTransformIndex;
-                TransformAndName dad = GameObject.Find("Environment/HangarShip/ShipModels2b/MonitorWall/Cube.001/CameraMonitorScript").GetComponent<ManualCameraRenderer>().radarTargets[doodoo];
-                if (!dad.isNonPlayer) {
-                    HoldDude.transform.SetParent(dad.transform.Find("ScavengerModel/metarig/spine/spine.001/spine.002/spine.003/spine.004/spine.004_end"), false);
-                    HoldDude.transform.SetLocalPositionAndRotation(new Vector3(0.0f, 0.0f, 0.0f), Quaternion.Euler(270, 90, 0));
-                    DeadBodyInfo[] FUCK = FindObjectsOfType<DeadBodyInfo>();
+                GameObject anchor = new GameObject();
+                targetIndex = GameObject.Find("Environment/HangarShip/ShipModels2b/MonitorWall/Cube.001/CameraMonitorScript").GetComponent<ManualCameraRenderer>().targetTransformIndex;
+                TransformAndName target = GameObject.Find("Environment/HangarShip/ShipModels2b/MonitorWall/Cube.001/CameraMonitorScript").GetComponent<ManualCameraRenderer>().radarTargets[targetIndex];
+                if (!target.isNonPlayer) {
+                    anchor.transform.SetParent(target.transform.Find("ScavengerModel/metarig/spine/spine.001/spine.002/spine.003/spine.004/spine.004_end"), false);
+                    anchor.transform.SetLocalPositionAndRotation(new Vector3(0.0f, 0.0f, 0.0f), Quaternion.Euler(270, 90, 0));
+                    DeadBodyInfo[] deadBodies = FindObjectsOfType<DeadBodyInfo>();
                     // If a dead body's owner has the tracked player's name, the anchor moves to
                     // that body's spine, so the view follows the corpse instead of the live model.
-                    for (int i = 0; i < FUCK.Length; i++)
+                    for (int i = 0; i < deadBodies.Length; i++)
                     {
-                        if (FUCK[i].playerScript.playerUsername == dad.name) {
-                            HoldDude.transform.SetParent(FUCK[i].gameObject.transform.Find("spine.001/spine.002/spine.003/spine.004/spine.004_end"), false);
+                        if (deadBodies[i].playerScript.playerUsername == target.name) {
+                            anchor.transform.SetParent(deadBodies[i].gameObject.transform.Find("spine.001/spine.002/spine.003/spine.004/spine.004_end"), false);
                         }
                     }
                 } else {
                     // Non-player targets have no spine bone, so the view is placed one unit above
                     // the target's origin, facing down its local axis.
-                    HoldDude.transform.SetParent(dad.transform, false);
-                    HoldDude.transform.SetLocalPositionAndRotation(new Vector3(0.0f, 1.0f, 0.0f), Quaternion.Euler(270, 0, 0));
+                    anchor.transform.SetParent(target.transform, false);
+                    anchor.transform.SetLocalPositionAndRotation(new Vector3(0.0f, 1.0f, 0.0f), Quaternion.Euler(270, 0, 0));
                 }
-                ShipExternalCamera.transform.SetPositionAndRotation(HoldDude.transform.position, HoldDude.transform.rotation);
-                Destroy(HoldDude);
+                ShipExternalCamera.transform.SetPositionAndRotation(anchor.transform.position, anchor.transform.rotation);
+                Destroy(anchor);
             }
         }
     }
